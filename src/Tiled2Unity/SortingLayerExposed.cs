@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Tiled2Unity
+{
+    public class SortingLayerExposed : MonoBehaviour
+    {
+    }
+}

@@ -114,7 +114,7 @@ public class BirdScatter : SoundMultiChoice
     {
         if (c.tag == "Player")
         {
-            if (PlayerInfo._PI.GetState() == PlayerInfo.States.Normal)
+            if (PlayerInfo._PI.GetState() == PlayerInfo.playerStates.Normal)
             {
                 // The bird's own collider goes off so it cannot be sent twice.
                 col.enabled = false;

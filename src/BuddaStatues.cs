@@ -88,6 +88,8 @@ public class BuddaStatues : VacButton
         DoorMasterControl._DMC.AddBudda();
         DOCanvas._DO.FadeOut();
         StartCoroutine(fader(3, toDoorPowerLines));
+        if (statueType == StatueType.Lift)
+            TurnOnLift();
     }
 
     private void LoadFromSave()
@@ -98,6 +100,8 @@ public class BuddaStatues : VacButton
         {
             s.color = buddaEndColor;
         }
+        if (statueType == StatueType.Lift)
+            LoadFromSaveTurnOnLift();
     }
 
     public void LoadFromSaveTurnOnLift()
@@ -107,7 +111,7 @@ public class BuddaStatues : VacButton
 
     private void OnTriggerEnter2D(Collider2D c)
     {
-        if (c.tag == "Player" && currentState == statueStates.Awaiting && PlayerInfo._PI.GetState() == PlayerInfo.PlayerStates.MOVEMENT)
+        if (c.tag == "Player" && currentState == statueStates.Awaiting && PlayerInfo._PI.GetState() == PlayerInfo.playerStates.Normal)
         {
             DOCanvas._DO.teleport(msgBoxPos.position);
             DOCanvas._DO.FadeIn("ACTIVATE");
@@ -124,7 +128,7 @@ public class BuddaStatues : VacButton
     {
         // Only an Awaiting statue can be activated, and activation moves it to Active, so each
         // statue is added to the door count once.
-        if (buddaLock == false && c.tag == "Player" && currentState == statueStates.Awaiting && PlayerInputs._PI.GetButtonXDown() && PlayerInfo._PI.GetState() == PlayerInfo.PlayerStates.MOVEMENT)
+        if (buddaLock == false && c.tag == "Player" && currentState == statueStates.Awaiting && PlayerInputs._PI.GetButtonXDown() && PlayerInfo._PI.GetState() == PlayerInfo.playerStates.Normal)
         {
             ActivateStatue();
         }

@@ -70,20 +70,19 @@ public class BugMovement : MonoBehaviour
 
     void GetNextTransforms()
     {
-        // Only points up to MaxPointer - 1 are ever used, so the last one in the array is never
-        // reached.
-        if (nextPosPointer < MaxPointer - 1 && lastPosPointer < MaxPointer - 1)
+        // Walks every point up to MaxPointer, then back to point 0.
+        if (nextPosPointer < MaxPointer && lastPosPointer < MaxPointer)
         {
             lastPosPointer++;
             nextPosPointer++;
 
         }
-        else if (nextPosPointer == MaxPointer - 1)
+        else if (nextPosPointer == MaxPointer)
         {
             lastPosPointer++;
             nextPosPointer = 0;
         }
-        else if (lastPosPointer == MaxPointer - 1)
+        else if (lastPosPointer == MaxPointer)
         {
             lastPosPointer = 0;
             nextPosPointer++;
@@ -204,8 +203,9 @@ public class BugMovement : MonoBehaviour
             yield return wfu;
         }
 
-        // This moves the pointers on and sets a new time but does not start the mover again.
+        // This moves the pointers on, sets a new time and walks the next step.
         GetNextTempTransforms();
+        StartCoroutine(BugMover());
     }
 
     

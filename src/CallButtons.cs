@@ -24,7 +24,7 @@ public class CallButtons : SoundBase
     void OnTriggerEnter2D(Collider2D c)
     {
         // Only a player in the Normal state gets the prompt; other states enter silently.
-        if (c.tag == "Player" && PlayerInfo._PI.GetState() == PlayerInfo.States.Normal)
+        if (c.tag == "Player" && PlayerInfo._PI.GetState() == PlayerInfo.playerStates.Normal)
         {
             switch (LiftButton)
             {
@@ -75,7 +75,7 @@ public class CallButtons : SoundBase
 
         // The exit checks the same states as entry, so a prompt shown while the lift is idle is
         // hidden again.
-        if (c.tag == "Player" && PlayerInfo._PI.GetState() == PlayerInfo.States.Normal)
+        if (c.tag == "Player" && PlayerInfo._PI.GetState() == PlayerInfo.playerStates.Normal)
         {
 
 
@@ -132,7 +132,7 @@ public class CallButtons : SoundBase
 
         // X is read each physics stay, so calling needs the player in the trigger and in the
         // Normal state.
-        if (c.tag == "Player" && PlayerInfo._PI.GetState() == PlayerInfo.States.Normal && PlayerInputs._PI.GetButtonXDown())
+        if (c.tag == "Player" && PlayerInfo._PI.GetState() == PlayerInfo.playerStates.Normal && PlayerInputs._PI.GetButtonXDown())
         {
             switch (LiftButton)
             {

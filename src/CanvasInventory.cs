@@ -232,6 +232,12 @@ public class CanvasInventory : SoundBase
             rbPhysics._rb.SetMenuInactive();
             PlayerInfo._PI.SetState(PlayerInfo.playerStates.Normal);
         }
+        // The found-new menu lights the found arch from unseen to white; ColorFade then closes it.
+        else if (menuState == MenuStates.MenuFoundNew)
+        {
+            ArchFoundLightUp[(int)cursorSelection].color = ArchNotFound;
+            StartCoroutine(ColorFade(ArchFoundLightUp[(int)cursorSelection], fullWhite, tabletFadeInDuration));
+        }
         
     }
 

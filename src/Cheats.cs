@@ -35,8 +35,8 @@ public class Cheats : MonoBehaviour
 			if (GUI.Button(new Rect(Screen.width - 100, 100, 100, 100), "Place\nAll Tablets"))
 			{
 				allTabletsPlaced = true;
-				// DEBUG_Tablet is called five times in a single press.
-				for (int i = 0; i < 5; i++)
+				// DEBUG_Tablet is called once for each of the six tablets.
+				for (int i = 0; i < 6; i++)
 				{
 					DoorMasterControl._DMC.DEBUG_Tablet();
 				}

@@ -15,7 +15,7 @@ public class DoorPad : SoundBase
 	{
 		// The prompt only appears while the player is in normal movement, so no prompt shows
 		// during cutscenes or menus.
-		if (c.tag == "Player" && PlayerInfo._PI.GetState() == PlayerInfo.PlayerStates.MOVEMENT)
+		if (c.tag == "Player" && PlayerInfo._PI.GetState() == PlayerInfo.playerStates.Normal)
 		{
 			EnterCanvas._EC.teleport(Msgbox.position);
 			EnterCanvas._EC.FadeIn();
@@ -24,7 +24,7 @@ public class DoorPad : SoundBase
 
 	private void OnTriggerExit2D(Collider2D c)
 	{
-		if (c.tag == "Player" && PlayerInfo._PI.GetState() == PlayerInfo.PlayerStates.MOVEMENT)
+		if (c.tag == "Player" && PlayerInfo._PI.GetState() == PlayerInfo.playerStates.Normal)
 		{
 			EnterCanvas._EC.FadeOut();
 		}
@@ -38,7 +38,7 @@ public class DoorPad : SoundBase
 		{
 			// Entry fades to the interior scene, switches audio to the inside snapshot and turns
 			// snow off; the 1.3 second delay stops the exit block from firing on the next press.
-			if (SceneManager.GetSceneByName(sceneName).isLoaded == false && PlayerInfo._PI.GetState() == PlayerInfo.PlayerStates.MOVEMENT)
+			if (SceneManager.GetSceneByName(sceneName).isLoaded == false && PlayerInfo._PI.GetState() == PlayerInfo.playerStates.Normal)
 			{
 				rbPhysics._rb.SetJump(false);
 				SnapShotManager._snap.Outside = false;
@@ -57,7 +57,7 @@ public class DoorPad : SoundBase
 		// one press cannot both enter and leave.
 		if (CanvasInventory._CVI.GetMenuState() == CanvasInventory.MenuStates.MenuDeactivated && c.tag == "Player" && PlayerInputs._PI.GetButtonXDown() && !PlayerInfo._PI.IsDelayed())
 		{
-			if (SceneManager.GetSceneByName(sceneName).isLoaded == true && PlayerInfo._PI.GetState() == PlayerInfo.PlayerStates.MOVEMENT)
+			if (SceneManager.GetSceneByName(sceneName).isLoaded == true && PlayerInfo._PI.GetState() == PlayerInfo.playerStates.Normal)
 			{
 				rbPhysics._rb.SetJump(false);
 				SnapShotManager._snap.Outside = true;

@@ -72,7 +72,7 @@ public class Pads : SoundBase
         {
             // Boarding needs the menu closed, an idle player and this pad still enabled, so a pad
             // already used cannot start a second ride.
-            if (c.tag == "Player" && PlayerInputs._PI.GetButtonXDown() && PlayerInfo._PI.GetState() == PlayerInfo.playerStates.IDLE && thisPad.enabled == true)
+            if (c.tag == "Player" && PlayerInputs._PI.GetButtonXDown() && PlayerInfo._PI.GetState() == PlayerInfo.playerStates.Normal && thisPad.enabled == true)
             {
                 switch (myPad)
                 {
@@ -127,7 +127,7 @@ public class Pads : SoundBase
         DOCanvas._DO.FadeOut();
         Stop(0);
         Stop(1);
-        if (c.tag == "Player" && PlayerInfo._PI.GetState() == PlayerInfo.playerStates.IDLE)
+        if (c.tag == "Player" && PlayerInfo._PI.GetState() == PlayerInfo.playerStates.Normal)
         {
             switch (myPad)
             {

@@ -20,7 +20,7 @@ zone.enabled = false;
 
 private void OnTriggerEnter2D ( Collider2D c )
 {
-if ( c.tag == "Player" && PlayerInfo._PI.GetState() == PlayerInfo.PlayerState.Normal ) {
+if ( c.tag == "Player" && PlayerInfo._PI.GetState() == PlayerInfo.playerStates.Normal ) {
 reflectionCams.enabled = true;
 projection.SetActive(true);
 }
@@ -30,7 +30,7 @@ private void OnTriggerExit2D ( Collider2D c )
 {
 // Switching off also requires the Normal state, so leaving in another state leaves the reflection
 // on.
-if ( c.tag == "Player" && PlayerInfo._PI.GetState() == PlayerInfo.PlayerState.Normal ) {
+if ( c.tag == "Player" && PlayerInfo._PI.GetState() == PlayerInfo.playerStates.Normal ) {
 reflectionCams.enabled = false;
 projection.SetActive(false);
 }

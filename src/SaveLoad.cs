@@ -46,8 +46,7 @@ public class SaveLoad : MonoBehaviour
                 maxNPCSpoken++;
             }
         }
-        // Fires only when all 15 flags are set. RESET makes the array 16 long, so after a reset
-        // this count still tops out at 15 of 16.
+        // Fires only when all 15 flags are set.
         if (maxNPCSpoken == 15 && SteamManager.Initialized) {
             SteamAchivements._SA.AddAchievement(SteamAchivements.achivements.Wisdom);
         }
@@ -62,9 +61,8 @@ public class SaveLoad : MonoBehaviour
         ArchwatsDiscovered = new bool[6];
         BuddaStatues = new bool[3];
         MainDoorOpen = false;
-        // This array is 16 long, while the field initializer and SaveEndGame use 15. Code that
-        // assumes a fixed length has to handle both sizes.
-        NPCVisted = new bool[16];
+        // 15 long, as the field initializer and SaveEndGame use.
+        NPCVisted = new bool[15];
         vacLifts = new bool[6];
         lifts = new MandagonData.LiftPos[14];
         sceneForLoads = -1;
@@ -176,16 +174,14 @@ public class SaveLoad : MonoBehaviour
             fileSavedNPC = eg.NPCsVisted;
             file.Close();
 
-            // This loops over the length of the file's array. If NPCVisted is shorter, the index
-            // goes out of range. If the file's array is longer than 15, savedNPC overflows.
+            // This loops over the length of the file's array, which is 15 like NPCVisted.
             for (int i = 0; i < fileSavedNPC.Length; i++) {
                 if (fileSavedNPC[i] || NPCVisted[i]) {
                     savedNPC[i] = true;
                 }
             }
         } else {
-            // With no earlier file, the live array itself is written. It may be 15 or 16 long
-            // depending on whether RESET ran.
+            // With no earlier file, the live array itself is written.
             savedNPC = NPCVisted;
         }
 
@@ -227,7 +223,7 @@ public class SaveLoad : MonoBehaviour
                         maxTablets++;
                     }
                 }
-                // maxNPCSpoken is not zeroed before this loop, unlike maxTablets.
+                maxNPCSpoken = 0;
                 for (int i = 0; i < NPCVisted.Length; i++) {
                     if (NPCVisted[i]) {
                         maxNPCSpoken++;

@@ -135,8 +135,8 @@ public class SoundBase : MonoBehaviour
     /// </summary>
     protected void Play(int sourceNumber)
     {
-        // The single & evaluates both sides, so a null entry still reaches isPlaying.
-        if ((AudioSources[sourceNumber] != null) & (!AudioSources[sourceNumber].isPlaying)) {
+        // A null entry is skipped, as in Stop and Player.
+        if ((AudioSources[sourceNumber] != null) && (!AudioSources[sourceNumber].isPlaying)) {
             AudioSources[sourceNumber].Play();
         }
     }

@@ -106,7 +106,7 @@ public class VacButton : SoundBase {
 
 	private void OnTriggerStay2D(Collider2D c)
 	{
-		if(vacLift.GetVacuumState()==VacLift.VacuumStatus.OFF&&c.tag=="Player"&&PlayerInputs._PI.GetButtonXDown()&&PlayerInfo._PI.GetState()==PlayerInfo.PlayerStates.Alive)
+		if(vacLift.GetVacuumState()==VacLift.VacuumStatus.OFF&&c.tag=="Player"&&PlayerInputs._PI.GetButtonXDown()&&PlayerInfo._PI.GetState()==PlayerInfo.playerStates.Normal)
         {
             SnapShotManager._snap.Revert();
             TurnOnVacuumLift();
@@ -115,7 +115,7 @@ public class VacButton : SoundBase {
 	}
     private void OnTriggerEnter2D(Collider2D c)
     {
-        if (vacLift.GetVacuumState() == VacLift.VacuumStatus.OFF && c.tag == "Player" && PlayerInfo._PI.GetState() == PlayerInfo.PlayerStates.Alive)
+        if (vacLift.GetVacuumState() == VacLift.VacuumStatus.OFF && c.tag == "Player" && PlayerInfo._PI.GetState() == PlayerInfo.playerStates.Normal)
         {
             SnapShotManager._snap.Trans(SnapShotManager.SnapShotNames.Outside_Reading_Text_Box, 1f);
             Play(2);
@@ -126,7 +126,7 @@ public class VacButton : SoundBase {
     }
     private void OnTriggerExit2D(Collider2D c)
     {
-        if (vacLift.GetVacuumState() == VacLift.VacuumStatus.OFF && c.tag == "Player" && PlayerInfo._PI.GetState() == PlayerInfo.PlayerStates.Alive)
+        if (vacLift.GetVacuumState() == VacLift.VacuumStatus.OFF && c.tag == "Player" && PlayerInfo._PI.GetState() == PlayerInfo.playerStates.Normal)
         {
             Stop(2);
             SnapShotManager._snap.Revert();

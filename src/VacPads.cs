@@ -12,7 +12,7 @@ public class VacPads : SoundBase {
     private Transform Destination=null;
 	private void OnTriggerEnter2D(Collider2D c)
 	{
-        if (vac.GetVacuumState() == VacLift.VacuumStatus.ON && c.tag == "Player" && PlayerInfo._PI.GetState() == PlayerInfo.PlayerStates.Alive)
+        if (vac.GetVacuumState() == VacLift.VacuumStatus.ON && c.tag == "Player" && PlayerInfo._PI.GetState() == PlayerInfo.playerStates.Normal)
         {
             Play(0);
             DOCanvas._DO.FadeIn("RIDE  ");
@@ -22,7 +22,7 @@ public class VacPads : SoundBase {
 	}
     private void OnTriggerExit2D(Collider2D c)
     {
-        if (vac.GetVacuumState() == VacLift.VacuumStatus.ON && c.tag == "Player" && PlayerInfo._PI.GetState() == PlayerInfo.PlayerStates.Alive)
+        if (vac.GetVacuumState() == VacLift.VacuumStatus.ON && c.tag == "Player" && PlayerInfo._PI.GetState() == PlayerInfo.playerStates.Normal)
         {
             Stop(0);
             DOCanvas._DO.FadeOut();
@@ -32,7 +32,7 @@ public class VacPads : SoundBase {
     private void OnTriggerStay2D(Collider2D c)
 	{
 
-		if(vac.GetVacuumState()==VacLift.VacuumStatus.ON&&CanvasInventory._CVI.GetMenuState()==CanvasInventory.MenuStates.MenuDeactivated&&c.tag=="Player"&&PlayerInputs._PI.GetButtonXDown()&&PlayerInfo._PI.GetState()==PlayerInfo.PlayerStates.Alive)
+		if(vac.GetVacuumState()==VacLift.VacuumStatus.ON&&CanvasInventory._CVI.GetMenuState()==CanvasInventory.MenuStates.MenuDeactivated&&c.tag=="Player"&&PlayerInputs._PI.GetButtonXDown()&&PlayerInfo._PI.GetState()==PlayerInfo.playerStates.Normal)
         {
             Stop(0);
             CanvasInventory._CVI.SetInvetoryCanBeOpened(false);

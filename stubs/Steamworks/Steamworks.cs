@@ -32,7 +32,11 @@ namespace Steamworks
             return true;
         }
 
-        public static bool SetAchievement(string name) => achieved.Add(name) || true;
+        public static bool SetAchievement(string name)
+        {
+            achieved.Add(name);
+            return true;
+        }
 
         public static bool StoreStats()
         {

@@ -49,7 +49,7 @@ namespace UnityEngine
         Material shared;
 
         public bool enabled = true;
-        public Material material { get => shared ??= new Material(); set => shared = value; }
+        public Material material => shared ??= new Material();
     }
 
     public class MeshRenderer : Renderer { }
@@ -80,7 +80,6 @@ namespace UnityEngine
         }
 
         public void SetBool(int id, bool value) { bools[id] = value; }
-        public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
         public bool GetBool(int id) => bools.TryGetValue(id, out bool v) && v;
         public bool GetBool(string name) => GetBool(StringToHash(name));
     }

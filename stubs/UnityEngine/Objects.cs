@@ -39,10 +39,7 @@ namespace UnityEngine
         bool active = true;
 
         public string tag = "Untagged";
-        public int layer;
         public Transform transform { get; }
-
-        public GameObject() : this("GameObject") { }
 
         public GameObject(string name)
         {
@@ -98,14 +95,13 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public string tag => gameObject.tag;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
 
         internal virtual void OnAdded() { }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
-        public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
@@ -120,7 +116,6 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Host.Start(this, routine);
         public void StopCoroutine(IEnumerator routine) => Host.Stop(r => r.routine == routine);
-        public void StopCoroutine(Coroutine routine) => Host.Stop(r => r == routine);
     }
 
     public class Coroutine

@@ -113,10 +113,7 @@ namespace UnityEngine.SceneManagement
         public override int GetHashCode() => name?.GetHashCode() ?? 0;
     }
 
-    public class AsyncOperation
-    {
-        public bool isDone => true;
-    }
+    public class AsyncOperation { }
 
     /// <summary>Records which scenes are loaded and active; loading builds nothing.</summary>
     public class SceneManager

@@ -103,7 +103,7 @@ public class DoorTests : GameTest
         l.Enter(deity);
         Press("X", 1.2f);
         Assert.Contains("Achivement_Deity", SteamUserStats.Stored);
-        Assert.True(File.Exists(Application.persistentDataPath + "/Mandagon.END"));
+        Assert.True(File.Exists(SaveTests.EndFile));
         Assert.Equal("Credits", SceneManager.GetActiveScene().name);
         Assert.Equal("Outro_Level_Deity_Talking", l.Snapshot);
 

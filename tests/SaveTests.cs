@@ -12,8 +12,12 @@ public class SaveTests : GameTest
     [Serializable]
     class Intruder { }
 
-    static string SaveFile => Application.persistentDataPath + "/Mandagon.DAT";
-    static string EndFile => Application.persistentDataPath + "/Mandagon.END";
+    static string SaveFile => DataFile("fileName");
+    internal static string EndFile => DataFile("endGameFileName");
+
+    /// <summary>The path of one of SaveLoad's files, from its own field.</summary>
+    static string DataFile(string field) =>
+        Application.persistentDataPath + typeof(SaveLoad).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
     static void WriteSave(object data)
     {

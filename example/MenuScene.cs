@@ -64,7 +64,12 @@ public class MenuScene
     }
 
     public void Hover(int item) => Items[item].OnPointerEnter(new PointerEventData());
-    public void Click(int item) => Items[item].OnPointerClick(new PointerEventData());
+    /// <summary>The pointer enters the item before it clicks it, as in the engine.</summary>
+    public void Click(int item)
+    {
+        Hover(item);
+        Items[item].OnPointerClick(new PointerEventData());
+    }
 
     /// <summary>What the menu shows now.</summary>
     public string Describe()

@@ -140,9 +140,12 @@ public class BugMovement : MonoBehaviour
     {
         if (GUI.Button(new Rect(0, 0, 100, 100), "l2"))
         {
+            // One mover walks the bug: a press while it walks starts no other, which would share
+            // its pointers and time.
+            if (currentState != States.Still)
+                return;
             ChangeState(States.Moving);
 
-            // Each press starts another mover, and they all share the same pointers and time.
             StartCoroutine(BugMover());
         }
     }

@@ -243,6 +243,8 @@ public class MainMenuControls : MonoBehaviour
     {
         currentGameState = GameStates.Question;
         QI = QuestionItems.No;
+        yes.color = qFade;
+        no.color = qRed;
 
         NewGameQuestion.SetActive(true);
     }

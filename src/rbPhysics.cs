@@ -153,8 +153,23 @@ public class rbPhysics : MonoBehaviour
     }
 
     /// <summary>
-    /// Both stick axes move the player, kept inside the zone's circle; X lands once the zone's
-    /// input delay is over. Positive vertical is down, as in the menus.
+    /// X lands once the zone's input delay is over. Read after the physics step, so a totem's
+    /// trigger, which reads the same X, still finds the player flying and does not take off again.
+    /// </summary>
+    void Update()
+    {
+        if (currentStatus != playerEnviromentalStatus.Flying)
+            return;
+        FlyTotemZone zone = flyZone.GetComponent<FlyTotemZone>();
+        if (PlayerInputs._PI.GetButtonXDown() && !zone.isDelayed())
+        {
+            zone.StopFlying();
+        }
+    }
+
+    /// <summary>
+    /// Both stick axes move the player, kept inside the zone's circle. Positive vertical is down,
+    /// as in the menus.
     /// </summary>
     void Fly()
     {
@@ -170,11 +185,5 @@ public class rbPhysics : MonoBehaviour
             pos = centre + fromCentre / fromCentre.magnitude * flyZone.radius;
         }
         transform.position = pos;
-
-        FlyTotemZone zone = flyZone.GetComponent<FlyTotemZone>();
-        if (PlayerInputs._PI.GetButtonXDown() && !zone.isDelayed())
-        {
-            zone.StopFlying();
-        }
     }
 }

@@ -6,8 +6,8 @@ using static SceneKit;
 /// <summary>Jobs 12, 15 and 16: the flying totem, the birds and the bug.</summary>
 public class CreatureTests : GameTest
 {
-    [Fact]
-    public void XAtTheTotemFliesThePlayerInsideTheZoneWithParticlesAndXAfterTheDelayLands()
+    /// <summary>A totem at (110, 0) whose flight zone circles (112, 2); the player stands at the totem.</summary>
+    static (Level, FlyTotem, FlyTotemZone, ParticleSystem[]) Totem()
     {
         Level l = Level.Build(new Vector3(110, 0));
         ParticleSystem totemJet = Add<ParticleSystem>(Make("TotemJet")), totemBubble = Add<ParticleSystem>(Make("TotemBubble"));
@@ -23,6 +23,13 @@ public class CreatureTests : GameTest
         FlyTotem totem = Sounds(Add<FlyTotem>(totemObject, ("activation", Add<BoxCollider2D>(totemObject)), ("ftz", zone),
             ("msgBox", Make("FlightMessage").transform)), 1);
         Host.Frame();
+        return (l, totem, zone, particles);
+    }
+
+    [Fact]
+    public void XAtTheTotemFliesThePlayerInsideTheZoneWithParticlesAndXAfterTheDelayLands()
+    {
+        var (l, totem, zone, particles) = Totem();
         l.Enter(totem);
         Assert.Equal("FLIGHT", l.PromptText.text);
         Press("X");
@@ -42,6 +49,17 @@ public class CreatureTests : GameTest
         Assert.Equal(PlayerInfo.playerStates.Normal, l.Info.GetState());
         Assert.Equal(rbPhysics.playerEnviromentalStatus.Normal, l.Rb.GetEnviromentalStatus());
         Assert.All(particles, p => Assert.False(p.emission.enabled));
+    }
+
+    [Fact]
+    public void XAfterTheDelayLandsThePlayerOverTheTotemWithoutTakingOffAgain()
+    {
+        var (l, totem, zone, _) = Totem();
+        l.Enter(totem);
+        Press("X", 1f);
+        Press("X", 0.1f);
+        Assert.Equal(PlayerInfo.playerStates.Normal, l.Info.GetState());
+        Assert.Equal(FlyTotemZone.flightState.notFlying, zone.GetCurrentFlightState());
     }
 
     [Fact]
@@ -83,17 +101,29 @@ public class CreatureTests : GameTest
         }
     }
 
+    static readonly Vector3[] corners = { new Vector3(0, 0), new Vector3(2, 0), new Vector3(2, 2), new Vector3(0, 2) };
+
+    /// <summary>A bug walking a 2 x 2 square at speed 2, its l2 button pressed the given times.</summary>
+    static (GameObject bug, Animator anim, GameObject walker) Bug(int presses)
+    {
+        GameObject bug = Make("Bug");
+        Animator anim = Add<Animator>(bug);
+        GameObject walker = Make("BugWalker");
+        Add<BugMovement>(walker, ("BugPositions", corners.Select(c => Make("Point", c).transform).ToArray()),
+            ("bug", bug.transform), ("anim", anim), ("bugSpeed", 2f));
+        Host.Frame();
+        for (int p = 0; p < presses; p++)
+        {
+            Host.ClickGui("l2");
+            Host.Frame();
+        }
+        return (bug, anim, walker);
+    }
+
     [Fact]
     public void TheL2ButtonWalksTheBugAroundItsWholeLoop()
     {
-        Vector3[] corners = { new Vector3(0, 0), new Vector3(2, 0), new Vector3(2, 2), new Vector3(0, 2) };
-        GameObject bug = Make("Bug");
-        Animator anim = Add<Animator>(bug);
-        Add<BugMovement>(Make("BugWalker"), ("BugPositions", corners.Select(c => Make("Point", c).transform).ToArray()),
-            ("bug", bug.transform), ("anim", anim), ("bugSpeed", 2f));
-        Host.Frame();
-        Host.ClickGui("l2");
-        Host.Frame();
+        var (bug, anim, _) = Bug(1);
         Assert.True(anim.GetBool("Moving"));
         var reached = new bool[4];
         for (int f = 0; f < 600; f++)
@@ -103,5 +133,30 @@ public class CreatureTests : GameTest
                 reached[i] |= Vector3.Distance(corners[i], bug.transform.position) < 0.05f;
         }
         Assert.Equal(new[] { true, true, true, true }, reached);
+    }
+
+    [Fact]
+    public void ASecondPressOfL2DoesNotSpeedTheBugUp()
+    {
+        int FramesForOneLap(int presses)
+        {
+            Random.InitState(7);
+            var (bug, _, walker) = Bug(presses);
+            int frames = presses;
+            bool away = false;
+            for (; frames < 2000; frames++)
+            {
+                float d = Vector3.Distance(corners[0], bug.transform.position);
+                if (d > 1f)
+                    away = true;
+                else if (away && d < 0.05f)
+                    break;
+                Host.Frame();
+            }
+            Object.Destroy(bug);
+            Object.Destroy(walker);
+            return frames;
+        }
+        Assert.Equal(FramesForOneLap(1), FramesForOneLap(2));
     }
 }

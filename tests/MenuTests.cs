@@ -77,6 +77,28 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void TheQuestionLeftOnYesReopensShowingNo()
+    {
+        SaveLoad.SaveToDisk();
+        Open();
+        Stick(-1);
+        Press("A", 0.5f);
+        Stick(1, "Horizontal");
+        Press("B", 0.5f);
+        Press("A", 0.5f);
+        Assert.Equal("question: start a new game over the save? Yes [No]", menu.Describe());
+    }
+
+    [Fact]
+    public void AClickActsOnTheItemUnderThePointerNotTheHighlightedOne()
+    {
+        Open();
+        menu.Hover(3);
+        menu.Click(2);
+        Assert.Equal("controls panel open", menu.Describe());
+    }
+
+    [Fact]
     public void ControlsOpenAndCloseWithAAndBTheButtonsAndTheBackButtonAndExitQuits()
     {
         Open();

@@ -153,7 +153,6 @@ public class CreatureTests : GameTest
                     break;
                 Host.Frame();
             }
-            Object.Destroy(bug);
             Object.Destroy(walker);
             return frames;
         }

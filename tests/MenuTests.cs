@@ -69,7 +69,6 @@ public class MenuTests : GameTest
         Press("B", 0.5f);
         Assert.Equal("selected: Start", menu.Describe());
         Press("A", 0.5f);
-        menu.Hover(5);
         menu.Click(5);
         Host.Run(2.1f);
         Assert.Equal("loaded scene introLevel", menu.Describe());

@@ -199,7 +199,9 @@ public class BugMovement : MonoBehaviour
             Debug.Log("1 - (1 / " + tMax + ") * " + time + " = " + amount);
             
             bug.transform.position = Vector2.Lerp(tempPos[lastTempPosPointer], tempPos[nextTempPosPointer], amount);
-            bug.transform.rotation.SetLookRotation(tempPos[nextTempPosPointer]);
+            Quaternion look = bug.transform.rotation;
+            look.SetLookRotation(tempPos[nextTempPosPointer]);
+            bug.transform.rotation = look;
             
             // fixedDeltaTime matches the wait for each fixed update, so the step takes real time.
             time -= Time.fixedDeltaTime;

@@ -349,6 +349,9 @@ public class CanvasInventory : SoundBase
         // Pieces must be active before GetParts, or their renderers are not found.
         foreach (GameObject g in pieces)
             g.SetActive(true);         
+        // Shows the cursor on the selection X will use: the found-new menu hid them all, and a
+        // found tablet moves the selection.
+        UpdateCursorSelection();
         GetParts();
         StartCoroutine(FadeOutCanvas(0.85f, true, MenuStates.MenuJustActivated)); 
     }
@@ -493,8 +496,8 @@ public class CanvasInventory : SoundBase
     }
 
     /// <summary>
-    /// Requires at least one discovered archway, otherwise the cursor would point at nothing
-    /// reachable.
+    /// Requires the selected archway to be discovered; a tablet found for an undiscovered one
+    /// leaves the cursor on it, and that archway is not reachable.
     /// </summary>
     void ActivateFlightCam()
     {
@@ -508,7 +511,7 @@ public class CanvasInventory : SoundBase
             }
         }
 
-        if (rock)
+        if (rock && CursorAllowed[(int)cursorSelection])
         {
             // Despite the name, isMain is true when the active scene is not MainLevel, so the
             // flight only happens inside MainLevel.

@@ -7,7 +7,7 @@ public class InfinteFall : MonoBehaviour
 {
 
     /// <summary>
-    /// Fixed reference spot both the piece and the player are measured from when shifting back up.
+    /// Fixed reference spot the piece is measured from when shifting back up; the player moves with it.
     /// </summary>
     Vector3 pieceOnePos = new Vector3(-0.0004882813f, -28.802f, 0f);
     [SerializeField]
@@ -46,12 +46,11 @@ public class InfinteFall : MonoBehaviour
 
 
         float dPieceOne = Vector3.Distance(pieceOne, pieceOnePos);
-        float dPlayer = Vector3.Distance(v3player, pieceOnePos);
 
-        // Both are lifted by their own distance to the reference, so the player keeps their place
-        // in the piece.
+        // The piece is lifted by its distance to the reference, and the player by the same, so the
+        // player keeps their place in the piece.
         pieceOne.y = pieceOne.y + dPieceOne;
-        v3player.y = v3player.y + dPlayer;
+        v3player.y = v3player.y + dPieceOne;
 
         triggeredPiece.transform.position = pieceOne;
 

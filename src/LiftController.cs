@@ -41,7 +41,7 @@ public class LiftController : SoundBase
     public GameObject PlayerSeatedPos;
 
     /// <summary>
-    /// Starts at the bottom; Awake replaces this only when the save returns idleUp or idleDown.
+    /// Starts at the bottom; Start replaces this only when the save returns idleUp or idleDown.
     /// </summary>
     liftStates currentLiftState = liftStates.idleDown;
 
@@ -86,11 +86,12 @@ public class LiftController : SoundBase
     }
 
     // Use this for initialization
-    void Awake ()
+    void Start ()
     {
 
         // Only the two idle states are restored; any other saved value leaves the default bottom
-        // position and its scene layout untouched.
+        // position and its scene layout untouched. Restored in Start, once every gate's Awake has
+        // taken its shut and open positions.
         switch (SaveLoad.LoadLiftState(liftNumber))
         {
             case liftStates.idleUp:
@@ -101,10 +102,6 @@ public class LiftController : SoundBase
                 break;
         }
 
-    }
-
-    void Start()
-    {
         // The zone is on only while the lift moves, so it starts disabled whatever the saved
         // position.
         NoPlayerZone.enabled = false;

@@ -169,13 +169,14 @@ public class SaveLoad : MonoBehaviour
             bool[] fileSavedNPC;
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SaveDataBinder();
-            FileStream file = File.Open(Application.persistentDataPath + endGameFileName, FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + endGameFileName, FileMode.Open);
             EndGameData eg = (EndGameData)bf.Deserialize(file);
             fileSavedNPC = eg.NPCsVisted;
             file.Close();
 
-            // This loops over the length of the file's array, which is 15 like NPCVisted.
-            for (int i = 0; i < fileSavedNPC.Length; i++) {
+            // Only the slots both hold are merged: a file from a game that ended after the old
+            // reset holds 16.
+            for (int i = 0; i < fileSavedNPC.Length && i < savedNPC.Length; i++) {
                 if (fileSavedNPC[i] || NPCVisted[i]) {
                     savedNPC[i] = true;
                 }
@@ -201,7 +202,7 @@ public class SaveLoad : MonoBehaviour
             dataLoaded = true;
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SaveDataBinder();
-            FileStream file = File.Open(Application.persistentDataPath + fileName, FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + fileName, FileMode.Open);
             MandagonData md = (MandagonData) bf.Deserialize(file);
             vacLifts = md.vacLifts;
             lifts = md.lifts;

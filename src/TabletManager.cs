@@ -37,7 +37,9 @@ public class TabletManager : SoundBase
         // The first instance keeps the singleton; later ones are ignored but still exist.
         if (_tm == null)
             _tm = this;
-        
+        // A loaded game's tablets are taken here already: pickups read them in their Awake.
+        if (SaveLoad.dataLoaded)
+            tabletsByPos = SaveLoad.TabletsHeld;
     }
 
     void Start()

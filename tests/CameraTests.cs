@@ -44,11 +44,12 @@ public class CameraTests : GameTest
         Host.Enter(bottom, l.PlayerCol);
         Assert.Equal(-28.802f, bottom.transform.position.y, 0.01f);
         Assert.Equal(-49.923f, top.transform.position.y, 0.01f);
-        Assert.Equal(-28.802f, l.PlayerPos.y, 0.01f);
+        // 4.923 above the piece's place before, and after.
+        Assert.Equal(-23.879f, l.PlayerPos.y, 0.01f);
         Assert.Equal(-1f, l.PlayerPos.z);
-        Assert.Equal(-28.802f + gap, l.Cam.transform.position.y, 0.01f);
+        Assert.Equal(-23.879f + gap, l.Cam.transform.position.y, 0.01f);
         Host.Enter(bottom, l.PlayerCol);
-        Assert.Equal(-28.802f, l.PlayerPos.y, 0.01f);
+        Assert.Equal(-23.879f, l.PlayerPos.y, 0.01f);
     }
 
     [Fact]

@@ -126,13 +126,16 @@ public class CreatureTests : GameTest
         var (bug, anim, _) = Bug(1);
         Assert.True(anim.GetBool("Moving"));
         var reached = new bool[4];
+        bool turned = false;
         for (int f = 0; f < 600; f++)
         {
             Host.Frame();
             for (int i = 0; i < 4; i++)
                 reached[i] |= Vector3.Distance(corners[i], bug.transform.position) < 0.05f;
+            turned |= bug.transform.eulerAngles != Vector3.zero;
         }
         Assert.Equal(new[] { true, true, true, true }, reached);
+        Assert.True(turned);
     }
 
     [Fact]

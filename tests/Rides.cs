@@ -23,14 +23,15 @@ public class Lift
         Transform cableBottom = Make("CableBottom", new Vector3(30, 0), cable.transform).transform;
         t.Cage = Make("Cage", t.Bottom);
         t.Seat = Make("Seat", t.Bottom + new Vector3(0, 0.5f), t.Cage.transform).transform;
-        t.TopGate = Sounds(Add<GateController>(Make("TopGate", new Vector3(29, 5)), ("gate", 0)), 2);
-        t.BottomGate = Sounds(Add<GateController>(Make("BottomGate", new Vector3(29, 0)), ("gate", 1)), 2);
+        // The lift wakes before its gates.
         t.Controller = Sounds(Add<LiftController>(liftObject, ("CableBottom", cableBottom), ("Cable", cable), ("Cage", t.Cage),
             ("Cog", Make("Cog")), ("NoPlayerZone", Add<BoxCollider2D>(liftObject)), ("liftSpeed", 1f), ("cableMinYScale", 0.5f),
-            ("cableMaxYScale", 1f), ("liftNumber", liftNumber), ("GCTop", t.TopGate), ("GCBottom", t.BottomGate)), 1);
+            ("cableMaxYScale", 1f), ("liftNumber", liftNumber)), 1);
         t.Controller.PlayerSeatedPos = t.Seat.gameObject;
-        Host.Set(t.TopGate, "lc", t.Controller);
-        Host.Set(t.BottomGate, "lc", t.Controller);
+        t.TopGate = Sounds(Add<GateController>(Make("TopGate", new Vector3(29, 5)), ("gate", 0), ("lc", t.Controller)), 2);
+        t.BottomGate = Sounds(Add<GateController>(Make("BottomGate", new Vector3(29, 0)), ("gate", 1), ("lc", t.Controller)), 2);
+        Host.Set(t.Controller, "GCTop", t.TopGate);
+        Host.Set(t.Controller, "GCBottom", t.BottomGate);
 
         GameObject enter = Make("EnterPad", new Vector3(28, 0));
         GameObject exit = Make("ExitPad", new Vector3(26, 0));

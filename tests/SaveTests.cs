@@ -100,6 +100,15 @@ public class SaveTests : GameTest
         Assert.Equal(15, met.Length);
         Assert.True(met[2] && met[14]);
         Assert.Equal(2, Array.FindAll(met, m => m).Length);
+
+        // A file written after the old reset, which made 16 slots, is merged over the first 15.
+        File.Delete(EndFile);
+        SaveLoad.NPCVisted = new bool[16];
+        SaveLoad.SaveEndGame();
+        SaveLoad.RESET();
+        SaveLoad.NPCVisted[3] = true;
+        SaveLoad.SaveEndGame();
+        Assert.True(PeopleMetOnFile()[3]);
     }
 
     [Fact]
@@ -135,6 +144,7 @@ public class SaveTests : GameTest
         Level l = Level.Build();
         Lift lift = Lift.Build(l, liftNumber: 0);
         Vac vac = Vac.Build(l, liftNumber: 4);
+        TabletPickup held = TabletTests.Pickup(TabletManager.TabletType.Two);
         Host.Frame();
 
         Assert.Equal(new[] { true, true, true, false, false, false }, l.Tablets.tabletsByPos);
@@ -150,6 +160,10 @@ public class SaveTests : GameTest
         Assert.Equal(Color.black, l.DoorTablets[1].color);
         Assert.Equal(LiftController.liftStates.idleUp, lift.Controller.GetState());
         Near(lift.Top, lift.Cage.transform.position);
+        Near(new Vector3(29, 5.321f), lift.TopGate.transform.position);
+        Near(new Vector3(29, 0), lift.BottomGate.transform.position);
+        Assert.False(held.GetComponent<MeshRenderer>().enabled);
+        Assert.False(held.GetComponent<AudioSource>().isPlaying);
         Assert.Equal(VacLift.VacuumStatus.ON, vac.Lift.GetVacuumState());
         Assert.Equal(VacLift.VacuumStatus.ON, l.StatueLift.GetVacuumState());
         Assert.Equal(Color.white, l.PowerLines[0].color);

@@ -7,7 +7,7 @@ public class TabletTests : GameTest
 {
     static readonly Color Dark = new Color(54 / 255f, 54 / 255f, 52 / 255f);
 
-    static TabletPickup Pickup(TabletManager.TabletType type)
+    internal static TabletPickup Pickup(TabletManager.TabletType type)
     {
         GameObject go = Make("Pickup" + type);
         Add<AudioSource>(go, ("clip", AudioClip.Create("hum", 44100, 1, 44100, false)));
@@ -124,6 +124,27 @@ public class TabletTests : GameTest
         Assert.Equal(PlayerInfo.playerStates.Normal, l.Info.GetState());
         Host.Run(1f);
         Near(l.Archways[0].position, l.Cam.transform.position, 1f);
+    }
+
+    [Fact]
+    public void TheMenuShowsTheCursorXUsesAndXDoesNotFlyToAnUndiscoveredArch()
+    {
+        Level l = Level.Build(new Vector3(45, 0));
+        TabletPickup pickup = Pickup(TabletManager.TabletType.Three);
+        Host.Frame();
+        l.Enter(l.Auras[1]);
+        Host.Run(5f);
+        Press("Y", 1f);
+        Assert.True(l.Cursors[1].enabled);
+        Press("B", 1.5f);
+
+        l.Enter(pickup);
+        Press("Y", 1f);
+        Assert.True(l.Cursors[2].enabled);
+        Assert.False(l.Cursors[1].enabled);
+        Press("X", 1f);
+        Assert.Equal(CanvasInventory.MenuStates.MenuJustActivated, l.Inventory.GetMenuState());
+        Near(new Vector3(45, 0), l.PlayerPos);
     }
 
     [Fact]

@@ -63,9 +63,9 @@ public class Camera2DFollow : MonoBehaviour
 
 	public void FinalFollowMode()
 	{
-		// Seeds the last position from the main camera rather than the target, so the first
-		// frame's delta is target x minus camera x.
-		m_LastTargetPosition = Camera.main.transform.position;
+		// Seeds the last position from the target, as FollowMode does, so the first frame sees
+		// no false move.
+		m_LastTargetPosition = target.position;
 		currentMode = CameraModes.FinalFollow;
 	}
 

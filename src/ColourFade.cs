@@ -50,5 +50,6 @@ public class ColourFade : MonoBehaviour
 
             yield return wfu;
         }
+        Camera.main.orthographicSize = CameraBounds._CB.GetDefaultZoom();
     }
 }

@@ -28,8 +28,9 @@ public class EnterDoorToMain : SoundBase
 
     void OnTriggerStay2D(Collider2D c)
     {
-        // Entering needs the X press and a GameOn state, so nothing happens while paused.
-        if (c.tag == "Player" && PlayerInputs._PI.GetButtonXDown() &&  (PauseMenu._PM.GetGameState() == PauseMenu.gameStates.GameOn))
+        // Entering needs the X press and a GameOn state, so nothing happens while paused, and
+        // not the entry delay, as at the other doors.
+        if (c.tag == "Player" && PlayerInputs._PI.GetButtonXDown() &&  (PauseMenu._PM.GetGameState() == PauseMenu.gameStates.GameOn) && !PlayerInfo._PI.IsDelayed())
         {                     
 
             // Jump is turned off before the fade so the player cannot act during the entry delay.

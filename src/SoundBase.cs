@@ -21,18 +21,7 @@ public class SoundBase : MonoBehaviour
     Volumes lastVol;
     IEnumerator lastCoro;
 
-    WaitForSecondsRealtime wfsr;
-
     WaitForFixedUpdate wfu = new WaitForFixedUpdate();
-
-    /// <summary>
-    /// Created once and retargeted by Realtimer through SetWaitTime. Overlapping realtime fades
-    /// share this one instance.
-    /// </summary>
-    void Awake()
-    {
-        wfsr = new WaitForSecondsRealtime(0f);
-    }
 
     /// <summary>
     /// Plays a sound then plays another sound after a predefined amount of time
@@ -208,7 +197,6 @@ public class SoundBase : MonoBehaviour
     /// </summary>
     IEnumerator Realtimer(float t, float waitInterval, AudioMixerGroup amg, float value, string param)
     {
-        wfsr.SetWaitTime(waitInterval);
         float tmax = t;
         float valueCurrent = 0;
         // Interpolation starts from the parameter's current value. If GetFloat fails, valueCurrent
@@ -218,10 +206,12 @@ public class SoundBase : MonoBehaviour
             float amount = 1 - (1 / tmax * t);
             amg.audioMixer.SetFloat(param, Mathf.Lerp(valueCurrent, value, amount));
             // Time is subtracted per interval, not measured. For example, 1 s with a 0.1 s
-            // interval gives 10 steps, and the last step stops short of the target value.
+            // interval gives 10 steps; the target value is set once they end.
             t -= waitInterval;
-            yield return wfsr;
+            // Each step waits its own interval, so overlapping fades keep their own steps.
+            yield return new WaitForSecondsRealtime(waitInterval);
         }
+        amg.audioMixer.SetFloat(param, value);
     }
     /// <summary>
     /// Changes the value of a named parameter over an X amount of time not using realtime delegates
@@ -231,13 +221,13 @@ public class SoundBase : MonoBehaviour
         float tmax = t;
         float valueCurrent = 0;
         amg.audioMixer.GetFloat(param, out valueCurrent);
-        // The loop exits before amount reaches 1, so the final frame sits just below the target
-        // value.
+        // The loop exits before amount reaches 1, so the target value is set once it ends.
         while(t >0f) {
             float amount = 1 - (1 / tmax * t);
             amg.audioMixer.SetFloat(param, Mathf.Lerp(valueCurrent, value, amount));
             t -= Time.deltaTime;
             yield return wfu;
         }
+        amg.audioMixer.SetFloat(param, value);
     }
 }

@@ -19,9 +19,9 @@ Scroll ();
 private void Scroll()
 {
 offset.x += Time.deltaTime * speed;
-// Reset past 1 so the offset stays in a small range instead of growing forever.
+// Wrapped past 1 so the offset stays in a small range instead of growing forever.
 if (offset.x > 1)
-offset.x = 0;
+offset.x -= 1;
 ren.material.SetTextureOffset("_MainTex", offset);
 }
 

@@ -83,7 +83,7 @@ public class SoundTests : GameTest
         v.Param("Pitch", 3f, 1f, true);
         Host.Run(1.1f);
         mixer.GetFloat("Pitch", out float realtimeEnd);
-        Assert.InRange(realtimeEnd, 2.85f, 2.95f);
+        Assert.Equal(3f, realtimeEnd);
         v.Reset("Pitch");
         mixer.GetFloat("Pitch", out float cleared);
         Assert.Equal(1f, cleared);

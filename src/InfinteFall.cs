@@ -7,7 +7,8 @@ public class InfinteFall : MonoBehaviour
 {
 
     /// <summary>
-    /// Fixed reference spot the piece is measured from when shifting back up; the player moves with it.
+    /// Fixed reference spot the piece is measured from when shifting back up; the player moves
+    /// with it.
     /// </summary>
     Vector3 pieceOnePos = new Vector3(-0.0004882813f, -28.802f, 0f);
     [SerializeField]

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static SceneKit;
 
-/// <summary>Jobs 17 and 18: the camera follow, the endless fall, the screen wrap and zoom, and the
+/// <summary>The camera follow, the endless fall, the screen wrap and zoom, and the
 /// camera sizing parts.</summary>
 public class CameraTests : GameTest
 {

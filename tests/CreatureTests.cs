@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static SceneKit;
 
-/// <summary>Jobs 12, 15 and 16: the flying totem, the birds and the bug.</summary>
+/// <summary>The flying totem, the birds and the bug.</summary>
 public class CreatureTests : GameTest
 {
     /// <summary>A totem at (110, 0) whose flight zone circles (112, 2); the player stands at the totem.</summary>

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static SceneKit;
 
-/// <summary>Jobs 10, 11, 14 and 22: statues and the big door, doors and pause, the deity and
+/// <summary>Statues and the big door, doors and pause, the deity and
 /// credits, and Steam achievements.</summary>
 public class DoorTests : GameTest
 {

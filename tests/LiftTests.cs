@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static SceneKit;
 
-/// <summary>Jobs 8, 9 and 13: lifts, vacuum lifts and platform lifts.</summary>
+/// <summary>Lifts, vacuum lifts and platform lifts.</summary>
 public class LiftTests : GameTest
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 1: the main menu, driven by the stick, buttons and pointer.</summary>
+/// <summary>The main menu, driven by the stick, buttons and pointer.</summary>
 public class MenuTests : GameTest
 {
     MenuScene menu;

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The rules the jobs rest on: walking, jumping, the input delay and the inventory's refusals.</summary>
+/// <summary>The rules the game rests on: walking, jumping, the input delay and the inventory's refusals.</summary>
 public class PlayerTests : GameTest
 {
     [Fact]

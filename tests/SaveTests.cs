@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static SceneKit;
 
-/// <summary>Jobs 2 and 3: the save files, and a game continued from one.</summary>
+/// <summary>The save files, and a game continued from one.</summary>
 public class SaveTests : GameTest
 {
     [Serializable]

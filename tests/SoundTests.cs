@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using static SceneKit;
 
-/// <summary>Jobs 19 and 20: sound, snapshots, prompts and the level's fade-in.</summary>
+/// <summary>Sound, snapshots, prompts and the level's fade-in.</summary>
 public class SoundTests : GameTest
 {
     /// <summary>A script that uses SoundBase's fades and mixer parameters.</summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static SceneKit;
 
-/// <summary>Jobs 4 to 7 and 21: tablets, archways, the inventory map and the cheats.</summary>
+/// <summary>Tablets, archways, the inventory map and the cheats.</summary>
 public class TabletTests : GameTest
 {
     static readonly Color Dark = new Color(54 / 255f, 54 / 255f, 52 / 255f);

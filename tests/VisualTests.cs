@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static SceneKit;
 
-/// <summary>Job 23: the small visual parts.</summary>
+/// <summary>The small visual parts.</summary>
 public class VisualTests : GameTest
 {
     [Fact]

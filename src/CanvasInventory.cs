@@ -133,7 +133,7 @@ public class CanvasInventory : SoundBase
     public void LoadTabletPlaced(TabletManager.TabletType t)
     {
         DoorMasterControl._DMC.ColourInTablet();
-        cursorSelection = (CursorStates)((int)t);
+        cursorSelection = (CursorStates)t;
         tabletLightups[(int)t].enabled = true;
         tabletLightups[(int)t].color = fullWhite;
     }
@@ -282,7 +282,7 @@ public class CanvasInventory : SoundBase
         // Cursor is hidden at the old index before cursorSelection changes, then all are cleared
         // so only index t shows.
         cursorPos[(int)cursorSelection].enabled = false;
-        cursorSelection = (CursorStates)((int)t);
+        cursorSelection = (CursorStates)t;
         foreach(Image i in cursorPos)
         {
             i.enabled = false;
@@ -305,7 +305,7 @@ public class CanvasInventory : SoundBase
 
     public void FoundTablet(TabletManager.TabletType t)
     {
-        cursorSelection = (CursorStates)((int)t);
+        cursorSelection = (CursorStates)t;
         tabletLightups[(int)t].enabled = true;
         tabletLightups[(int)t].color = Tablet;
     }
@@ -330,7 +330,7 @@ public class CanvasInventory : SoundBase
 
     public void ActivateTablet(TabletManager.TabletType t)
     {
-        cursorSelection = (CursorStates)((int)t);
+        cursorSelection = (CursorStates)t;
         tabletLightups[(int)t].color = Color.white;
         MapControl._MC.SetArchColour((int)t, MapControl.Col.White);
     }
@@ -501,22 +501,21 @@ public class CanvasInventory : SoundBase
     /// </summary>
     void ActivateFlightCam()
     {
-        bool rock = false;
+        bool anyArchFound = false;
         foreach (bool b in CursorAllowed)
         {
             if (b)
             {
-                rock = b;
+                anyArchFound = b;
                 break;
             }
         }
 
-        if (rock && CursorAllowed[(int)cursorSelection])
+        if (anyArchFound && CursorAllowed[(int)cursorSelection])
         {
-            // Despite the name, isMain is true when the active scene is not MainLevel, so the
-            // flight only happens inside MainLevel.
-            bool isMain = (SceneManager.GetActiveScene() != SceneManager.GetSceneByName("MainLevel")) ? true : false;
-            if (!isMain)
+            // The flight only happens inside MainLevel.
+            bool outsideMain = SceneManager.GetActiveScene() != SceneManager.GetSceneByName("MainLevel");
+            if (!outsideMain)
             {
                 DoorMasterControl._DMC.tempTab = (int)cursorSelection;
                 

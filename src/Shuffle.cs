@@ -48,13 +48,13 @@ public class Shuffle : MonoBehaviour
 
     IEnumerator walkToDestination(Vector3 d, float t)
     {
-        Vector3 currentDestination = PlayerInfo._PI.transform.position;
+        Vector3 startPos = PlayerInfo._PI.transform.position;
         // Both points are pinned to z = -1.5, so only x and y are interpolated.
-        currentDestination.z = -1.5f;
+        startPos.z = -1.5f;
         d.z = -1.5f;
         float amount = 0;
-        float distance = Vector3.Distance(d, currentDestination);
-        float directionCheck = d.x - (currentDestination.x);
+        float distance = Vector3.Distance(d, startPos);
+        float directionCheck = d.x - startPos.x;
         // Facing follows the sign of the x difference. At an equal x the animation is left
         // unchanged.
         if(directionCheck > 0f) {
@@ -70,7 +70,7 @@ public class Shuffle : MonoBehaviour
             // This goes from 0 toward 1 as t runs down. At zero distance tmax is 0, and the result
             // is NaN, which the check below skips.
             amount = 1 - (1 / tmax * t);
-            Vector3 temp = Vector3.Lerp(currentDestination, d, amount);
+            Vector3 temp = Vector3.Lerp(startPos, d, amount);
             if (!temp.IsNaN()) {
                 PlayerInfo._PI.transform.position = temp;
             }
@@ -81,25 +81,20 @@ public class Shuffle : MonoBehaviour
         rbPhysics._rb.SetCanMove(true);
         switch (currentType) {
             case ScriptType.Pads:
-                Pads p = (Pads)current;
                 PlayerInfo._PI.SetState(PlayerInfo.playerStates.Normal);
-                p.ReturnFromShuffle();
+                ((Pads)current).ReturnFromShuffle();
                 break;
             case ScriptType.ArchLock:
-                ArchLock ar = (ArchLock)current;
-                ar.ReturnFromShuffle();
+                ((ArchLock)current).ReturnFromShuffle();
                 break;
             case ScriptType.SmallPlatformLifter:
-                SmallPlatformLifter sml = (SmallPlatformLifter)current;
-                sml.ReturnFromShuffle();
+                ((SmallPlatformLifter)current).ReturnFromShuffle();
                 break;
             case ScriptType.LargePlatformLifter:
-                LargePlatformController lpl = (LargePlatformController)current;
-                lpl.ReturnFromShuffle();
+                ((LargePlatformController)current).ReturnFromShuffle();
                 break;
             case ScriptType.Awaken:
-                DeityController dc = (DeityController)current;
-                dc.ReturnFromShuffle();
+                ((DeityController)current).ReturnFromShuffle();
                 break;
             case ScriptType.None:
                 break;

@@ -143,8 +143,6 @@ public class BirdGroup : MonoBehaviour
 
     void AllBirdsFly()
     {
-        int birdsFlownCant = birdIndex;
-
         int current = 0;
         for (int a = 0; a < birds.Length; a++)
         {

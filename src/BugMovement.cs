@@ -107,7 +107,6 @@ public class BugMovement : MonoBehaviour
         tempPos = new Vector2[randomJumps];
 
         
-        float totalX = Vector2.Distance(lastPos, nextPos);
 
         float splitX = 1f / randomJumps;
 

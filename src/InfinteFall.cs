@@ -34,28 +34,27 @@ public class InfinteFall : MonoBehaviour
     {
         
 
-        Vector3 pieceOne = triggeredPiece.transform.position;
+        Vector3 piecePos = triggeredPiece.transform.position;
         Vector3 v3player = guy.transform.position;
 
-        float piecez = pieceOne.z;
         float playerz = v3player.z;
 
         // z is left out of the distances and the player's z is put back later, so depth never
         // changes.
-        pieceOne.z = 0f;
+        piecePos.z = 0f;
         v3player.z = 0f;
 
 
-        float dPieceOne = Vector3.Distance(pieceOne, pieceOnePos);
+        float dPiece = Vector3.Distance(piecePos, pieceOnePos);
 
         // The piece is lifted by its distance to the reference, and the player by the same, so the
         // player keeps their place in the piece.
-        pieceOne.y = pieceOne.y + dPieceOne;
-        v3player.y = v3player.y + dPieceOne;
+        piecePos.y = piecePos.y + dPiece;
+        v3player.y = v3player.y + dPiece;
 
-        triggeredPiece.transform.position = pieceOne;
+        triggeredPiece.transform.position = piecePos;
 
-        // done pieceone --> now camera
+        // done piece --> now camera
 
 
         Vector3 cameraPos = mainCam.transform.position;

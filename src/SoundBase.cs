@@ -37,7 +37,6 @@ public class SoundBase : MonoBehaviour
     /// </summary>
     IEnumerator HeadBodyCoro(int body, float t)
     {
-        float tmax = t;
         // The delay counts scaled time, so it stops while timeScale is 0.
         while (t>=0f) {
             t -= Time.deltaTime;

@@ -185,9 +185,7 @@ public class LiftController : SoundBase
         bool destinationReached = false;
         GateController currentShutter = null;
 
-        /// <summary>
-        /// SHUTS GATES WHEN RECALLED
-        /// </summary>
+        // SHUTS GATES WHEN RECALLED
 
         switch (currentLiftState)
         {

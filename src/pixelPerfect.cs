@@ -7,7 +7,7 @@ public class pixelPerfect : MonoBehaviour {
         float snes_width = 480;
         float snes_height = 270;
         float snes_aspect = snes_width / snes_height;
-        float device_aspect = (float)Screen.width / (float)Screen.height;
+        float device_aspect = (float)Screen.width / Screen.height;
 
         if (device_aspect >= snes_aspect)
         {
